@@ -98,6 +98,10 @@ public class LevelTests : Play
         Assert.Equal("(2.05, 1.05, 1.05)", GameObject.Find("OuterCube").transform.localScale.ToString());
         Assert.Equal("(2.00, 1.20, 1.20)", GameObject.Find("Platform").GetComponent<BoxCollider>().size.ToString());
 
+        scaleInner.scaleXFactor = 3f;
+        Engine.Frame();
+        Assert.Equal("(2.05, 1.05, 1.05)", GameObject.Find("OuterCube").transform.localScale.ToString());
+
         scaleInner.scaleXFactor = -1f;
         Engine.EditorPass();
         Assert.Equal((0f, 0f), (scaleInner.scaleXFactor, scaleInner.childObject.localScale.x));

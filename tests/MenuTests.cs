@@ -106,9 +106,11 @@ public class MenuTests : Play
         Assert.Equal((State.Cleared, 0f), (State, Time.timeScale));
         Assert.True(Shown("ClearCanvas") && !Shown("DeathCanvas"));
 
+        GameObject firstPlayer = Player;
         Click("Restart");
         Engine.Frame();
         Assert.Equal(("Tutorial", State.Loading), (Scene, State));
+        Assert.True(firstPlayer == null);
         Seconds(2.1f);
         Place(10f, 0.5f);
         Click("Menu");

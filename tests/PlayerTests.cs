@@ -39,7 +39,7 @@ public class PlayerTests : Play
     }
 
     [Fact]
-    public void SpinnerCostsOneLifePerInvincibilityWindowUntilGameOver()
+    public void SpinnerCostsOneLifePerInvincibilityWindowWhileInside()
     {
         Enter();
         Assert.Equal("Score: 300", Lives);
@@ -49,7 +49,10 @@ public class PlayerTests : Play
         Assert.Equal("Score: 200", Lives);
         Seconds(0.2f);
         Assert.Equal("Score: 100", Lives);
-        Seconds(0.5f);
+        Place(10f, 0.5f);
+        Seconds(1f);
+        Assert.Equal("Score: 100", Lives);
+        Place(24f, 0.4f);
         Assert.Equal(("Score: 0", State.GameOver), (Lives, State));
     }
 
