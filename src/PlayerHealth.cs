@@ -98,7 +98,7 @@ public class PlayerHealth : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        if (other.CompareTag("DamageSource1") && !isInvincible)
+        if (other.CompareTag("DamageSource1"))
         {
             isTakingDamage = true;
             StartCoroutine(TakeDamageOverTime());

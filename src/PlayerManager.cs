@@ -88,6 +88,7 @@ public class PlayerManager : MonoBehaviour
         // loading.
         playerMovement.Disable();
         // Invoked by name; renaming HandleIdleState silently breaks the delayed enable.
+        CancelInvoke("HandleIdleState");
         Invoke("HandleIdleState", 2f);
     }
 }

@@ -216,5 +216,7 @@ public class PlayerMovement : MonoBehaviour
     public void Disable()
     {
         controlsEnabled = false;
+        horizontalInput = 0;
+        verticalInput = 0;
     }
 }

@@ -45,6 +45,8 @@ public class PlayerTests : Play
         Assert.Equal("Score: 300", Lives);
         Place(24f, 0.4f);
         Assert.Equal("Score: 200", Lives);
+        Place(10f, 0.5f);
+        Place(24f, 0.4f);
         Seconds(0.4f);
         Assert.Equal("Score: 200", Lives);
         Seconds(0.2f);

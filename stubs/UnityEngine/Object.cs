@@ -180,6 +180,8 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => Engine.Schedule(this, methodName, time);
 
+        public void CancelInvoke(string methodName) => Engine.Cancel(this, methodName);
+
         internal override Component Clone()
         {
             MonoBehaviour copy = (MonoBehaviour)base.Clone();
