@@ -75,7 +75,7 @@ public class DisappearingPlatform : MonoBehaviour
 
     IEnumerator Disappear()
     {
-        MeshRenderer otherObjectRenderer = innerObject.GetComponent<MeshRenderer>();
+        MeshRenderer innerObjectRenderer = innerObject.GetComponent<MeshRenderer>();
 
         float elapsedTime = 0f;
 
@@ -95,7 +95,7 @@ public class DisappearingPlatform : MonoBehaviour
 
         // Collision and both meshes are switched off only after the fade completes.
         platformCollider.enabled = false;
-        otherObjectRenderer.enabled = false;
+        innerObjectRenderer.enabled = false;
         outerObject.GetComponent<MeshRenderer>().enabled = false;
 
         // Blocks the trigger-exit reset while the platform is hidden, since the player leaving
@@ -105,7 +105,7 @@ public class DisappearingPlatform : MonoBehaviour
         yield return new WaitForSeconds(respawnDuration);
 
         outerObject.GetComponent<MeshRenderer>().enabled = true;
-        otherObjectRenderer.enabled = true;
+        innerObjectRenderer.enabled = true;
 
         platformCollider.enabled = true;
 
