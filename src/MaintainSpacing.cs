@@ -22,19 +22,16 @@ public class MaintainSpacing : MonoBehaviour
             {
                 Vector3 smallCubeScale = smallCube.transform.localScale;
 
-                Vector3 positive = new Vector3(diff1, diff1, diff1);
-                Vector3 negative = new Vector3(diff2, diff2, diff2);
-
                 // Each ratio adds diff1 to the inner scale; with scale 1 and diff1 0.05, the outer
                 // cube becomes 1.05.
-                float multiplierX1 = (smallCubeScale.x + positive.x) / smallCubeScale.x;
-                float multiplierY1 = (smallCubeScale.y + positive.y) / smallCubeScale.y;
-                float multiplierZ1 = (smallCubeScale.z + positive.z) / smallCubeScale.z;
+                float multiplierX1 = (smallCubeScale.x + diff1) / smallCubeScale.x;
+                float multiplierY1 = (smallCubeScale.y + diff1) / smallCubeScale.y;
+                float multiplierZ1 = (smallCubeScale.z + diff1) / smallCubeScale.z;
 
                 // X keeps the inner size, so the collider is widened only in Y and Z by diff2.
                 float multiplierX2 = smallCubeScale.x / smallCubeScale.x;
-                float multiplierY2 = (smallCubeScale.y + negative.y) / smallCubeScale.y;
-                float multiplierZ2 = (smallCubeScale.z + negative.z) / smallCubeScale.z;
+                float multiplierY2 = (smallCubeScale.y + diff2) / smallCubeScale.y;
+                float multiplierZ2 = (smallCubeScale.z + diff2) / smallCubeScale.z;
 
                 largeCube.transform.localScale = new Vector3(
                     smallCubeScale.x * multiplierX1,
